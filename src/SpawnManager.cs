@@ -34,6 +34,8 @@ public class SpawnManager : MonoBehaviour
     public IEnumerator SpawnTornado()
     {
         int location = Random.Range(0, spawnPoints.Length);
+        // Read before the first yield, as Tornado() raises the wave number while this waits.
+        int waveNumber = WavesManager.instance.waveNumber;
 
         // Re-enabled only when the last player's turn of the wave ends, blocking overlapping
         // waves.
@@ -65,7 +67,7 @@ public class SpawnManager : MonoBehaviour
                 spawnValueCollector = spawnPoints[newLocation];
                 Instantiate(tornado, spawnPoints[newLocation].transform.position, spawnPoints[newLocation].transform.rotation);
 
-                if (WavesManager.instance.waveNumber > 9)
+                if (waveNumber > 9)
                 {
                     int lastLocation = Random.Range(0, spawnPoints.Length);
 
@@ -81,14 +83,14 @@ public class SpawnManager : MonoBehaviour
 
                     // Raising storedTapValue makes every house need one more tap per stage from
                     // then on.
-                    if (WavesManager.instance.waveNumber == 15)
+                    if (waveNumber == 15)
                     {
                         for (int i = 0; i < WavesManager.instance.houses.Length; i++)
                         {
                             WavesManager.instance.houses[i].GetComponent<House>().storedTapValue = WavesManager.instance.houses[i].GetComponent<House>().storedTapValue + 1;
                         }
                     }
-                    else if (WavesManager.instance.waveNumber == 30)
+                    else if (waveNumber == 30)
                     {
                         for (int i = 0; i < WavesManager.instance.houses.Length; i++)
                         {
