@@ -350,7 +350,7 @@ public class WavesManager : MonoBehaviour
                 if (houses[i].GetComponent<House>().stages == 2)
                 {
                     houses[i].GetComponent<House>().arrow.SetActive(true);
-                    houses[i].GetComponent<House>().arrow.GetComponent<SpriteRenderer>().color = Color.yellow;
+                    houses[i].GetComponent<House>().arrow.GetComponent<SpriteRenderer>().color = Color.red;
                 }
             }
 
