@@ -62,7 +62,7 @@ public static class Scenes
         SpawnManager spawner = new GameObject("SpawnManager").AddComponent<SpawnManager>();
         spawner.tornado = new GameObject("Tornado", true);
         TornadoMovement tornado = spawner.tornado.AddComponent<TornadoMovement>();
-        tornado.movementSpeed = 0.1f;
+        tornado.movementSpeed = 6.4f;
         tornado.houseCrash = new AudioClip("crash");
         spawner.tornado.AddComponent<BoxCollider2D>();
         spawner.spawnPoints = new[] { SpawnPoint(-7, 4, 1, 0), SpawnPoint(7, -4, -1, 0), SpawnPoint(-3, 10, 0, -1), SpawnPoint(3, -10, 0, 1) };

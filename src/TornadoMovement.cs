@@ -19,9 +19,9 @@ public class TornadoMovement : MonoBehaviour
 
     public void Update()
     {
-        // Speed is per frame, not scaled by deltaTime, so faster frame rates move tornadoes
-        // faster.
-        transform.Translate(new Vector2(xAxis, yAxis) * movementSpeed);
+        // Speed is per second, scaled by deltaTime, so tornadoes cross at any frame rate and stop
+        // while time is frozen.
+        transform.Translate(new Vector2(xAxis, yAxis) * movementSpeed * Time.deltaTime);
     }
 
     public void OnTriggerEnter2D(Collider2D other)

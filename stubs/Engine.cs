@@ -142,6 +142,11 @@ namespace UnityEngine
         /// </summary>
         public static float time { get; internal set; }
         public static float timeScale = 1;
+
+        /// <summary>
+        /// The game time of a frame: Engine.Step times timeScale.
+        /// </summary>
+        public static float deltaTime => Engine.Step * timeScale;
     }
 
     public static class Input

@@ -93,8 +93,8 @@ public class GameTests
 
         Program.Wait(1);
         Vector3 now = tornado.transform.position;
-        Assert.Equal(start.x + tornado.xAxis * tornado.movementSpeed * 64, now.x, 2);
-        Assert.Equal(start.y + tornado.yAxis * tornado.movementSpeed * 64, now.y, 2);
+        Assert.Equal(start.x + tornado.xAxis * tornado.movementSpeed, now.x, 2);
+        Assert.Equal(start.y + tornado.yAxis * tornado.movementSpeed, now.y, 2);
 
         Program.Wait(3);
         Assert.Empty(Object.FindObjectsOfType<TornadoMovement>());
