@@ -17,7 +17,7 @@ public class ScrollingClouds : MonoBehaviour
     void Update()
     {
         // With scrollSpeed 2, at Time.time 11 the raw offset is 22, which wraps to 0.87.
-        float newPos = Mathf.Repeat(Time.time * scrollSpeed, 21.13f * 1);
+        float newPos = Mathf.Repeat(Time.time * scrollSpeed, 21.13f);
         transform.position = startPos + Vector2.right * newPos;
     }
 }
